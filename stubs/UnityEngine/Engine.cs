@@ -21,6 +21,7 @@ namespace UnityEngine {
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static string pendingScene;
         internal static int building;
+        internal static bool inFrame;
         internal static bool assetMode;
 
         public static int frameCount { get; private set; }
@@ -40,6 +41,7 @@ namespace UnityEngine {
             prefabs.Clear();
             pendingScene = null;
             building = 0;
+            inFrame = false;
             frameCount = 0;
             QuitRequested = false;
             Input.Reset();
@@ -88,6 +90,7 @@ namespace UnityEngine {
         }
 
         public static void RunFrame() {
+            inFrame = true;
             List<MonoBehaviour> starting = pendingStart;
             pendingStart = new List<MonoBehaviour>();
             foreach (MonoBehaviour mb in starting) {
@@ -124,6 +127,7 @@ namespace UnityEngine {
 
             Input.EndFrame();
             frameCount++;
+            inFrame = false;
         }
 
         internal static void BeginBuild() {

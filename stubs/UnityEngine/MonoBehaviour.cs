@@ -90,7 +90,8 @@ namespace UnityEngine {
                     other.waiters.Add(this);
                     return;
                 }
-                readyFrame = Engine.frameCount + 1;
+                // Between frames (a click), the next frame is the one about to run.
+                readyFrame = Engine.inFrame ? Engine.frameCount + 1 : Engine.frameCount;
                 readyTime = current is WaitForSeconds wait ? Engine.frameCount / 60.0 + wait.seconds : 0;
                 return;
             }
