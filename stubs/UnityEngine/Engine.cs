@@ -24,7 +24,7 @@ namespace UnityEngine {
         internal static bool inFrame;
         internal static bool assetMode;
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
         public static bool QuitRequested { get; internal set; }
 
         // Forgets every object, routine, scene and prefab, and starts the clock again.

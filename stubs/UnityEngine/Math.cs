@@ -37,8 +37,6 @@ namespace UnityEngine {
                 x = y = 0;
             }
         }
-
-        public override string ToString() => "(" + x + ", " + y + ")";
     }
 
     public struct Vector3 {
@@ -64,8 +62,6 @@ namespace UnityEngine {
                 x = y = z = 0;
             }
         }
-
-        public override string ToString() => "(" + x + ", " + y + ", " + z + ")";
     }
 
     public struct Quaternion {

@@ -28,10 +28,7 @@ namespace UnityEngine {
         // Only the turn about z is kept.
         public Vector3 eulerAngles => new Vector3(0, 0, rotationZ);
 
-        public Transform parent {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent => parentTransform;
 
         public int childCount => children.Count;
 
