@@ -11,7 +11,7 @@ namespace UnityPlayer {
             Prefab("Prefabs/CommonPrefabs/FeedInPrefab", typeof(Image), typeof(FeedIn));
             Prefab("Prefabs/CommonPrefabs/FeedOutPrefab", typeof(Image), typeof(FeedOut));
             foreach (string se in new[] { "BossAttackSE", "BreakSE", "BurstSE", "CancelSE", "DecideSE", "LaserSE", "PlayerDamageSE", "PlayerDeathSE", "SakuraSE" }) {
-                Prefab("Prefabs/SE/" + se, typeof(AudioSource), typeof(SEControl), typeof(AutoDestroy), go => go.GetComponent<AutoDestroy>().destroyTime = 2);
+                Prefab("Prefabs/SE/" + se, new[] { typeof(AudioSource), typeof(SEControl), typeof(AutoDestroy) }, go => go.GetComponent<AutoDestroy>().destroyTime = 2);
             }
             Prefab("Prefabs/Stage/LifeIcon", typeof(Image), typeof(LifeIconControl));
             Prefab("Prefabs/Stage/MagiaIcon", typeof(Image), typeof(MagiaIconControl));
@@ -51,7 +51,7 @@ namespace UnityPlayer {
             Star("DustStar", 8, typeof(DustStarScript));
 
             Prefab("Prefabs/Stage/CherryBlossomBurst", typeof(Image), typeof(GenerateCherryBlossomBurst));
-            Prefab("Prefabs/Stage/BlossomLaser", typeof(Image), typeof(BlossomLaserControl), typeof(BoxCollider2D), go => {
+            Prefab("Prefabs/Stage/BlossomLaser", new[] { typeof(Image), typeof(BlossomLaserControl), typeof(BoxCollider2D) }, go => {
                 BoxCollider2D box = go.GetComponent<BoxCollider2D>();
                 box.size = new Vector2(20, 800);
                 box.offset = new Vector2(0, -400);
@@ -61,12 +61,8 @@ namespace UnityPlayer {
             Prefab("Prefabs/Stage/DeleteEffect", typeof(Image), typeof(DeathEffectControl));
         }
 
-        static GameObject Prefab(string path, Type first, Type second, Action<GameObject> wire = null) {
-            return Prefab(path, new[] { first, second }, wire);
-        }
-
-        static GameObject Prefab(string path, Type first, Type second, Type third, Action<GameObject> wire = null) {
-            return Prefab(path, new[] { first, second, third }, wire);
+        static GameObject Prefab(string path, params Type[] components) {
+            return Prefab(path, components, null);
         }
 
         static GameObject Prefab(string path, Type[] components, Action<GameObject> wire) {
