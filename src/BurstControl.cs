@@ -67,9 +67,7 @@ public class BurstControl : MonoBehaviour
 
     Color GetColor()
     {
-        // The cast truncates a value in [0, 2), so it yields 0 or 1 and the default (blue-heavy)
-        // case is never reached.
-        int rand = (int)Random.Range(0f, 2f);
+        int rand = (int)Random.Range(0f, 3f);
         switch (rand)
         {
             case 0:

@@ -30,8 +30,9 @@ public class CGSceneControl : MonoBehaviour {
 
     private IEnumerator BrowseControl() {
         while (true) {
-            bool flag = Input.GetMouseButton(0);
-            bool subflag = Input.GetMouseButton(1);
+            // Each press is read once, so a held button shows one line or toggles the window once.
+            bool flag = Input.GetMouseButtonDown(0);
+            bool subflag = Input.GetMouseButtonDown(1);
             if (flag) {
                 // A left click while the window is hidden only reopens it, so no line is skipped
                 // unseen.
@@ -42,7 +43,7 @@ public class CGSceneControl : MonoBehaviour {
                     // Waits for a full cross-fade or scene change before reading another click.
                     yield return StartCoroutine(NextPage());
                 }
-                // The short pause keeps one held press from advancing several lines.
+                // A short pause before the next press is read.
                 yield return new WaitForSeconds(0.1f);
             } else if (subflag) {
                 isEnabled = !isEnabled;

@@ -41,8 +41,6 @@ public class Magia_1 : MonoBehaviour
     IEnumerator StartMagia()
     {
         yield return StartCoroutine(Restart());
-        // Move also starts ShotSmallStar, and StartMagia starts it again afterwards, so two
-        // spirals run together.
         yield return StartCoroutine(Move());
         StartCoroutine(ShotSmallStar());
         
@@ -75,7 +73,6 @@ public class Magia_1 : MonoBehaviour
         }
 
         transform.position = new Vector3(transform.position.x, center, 0);
-        StartCoroutine(ShotSmallStar());
     }
 
     IEnumerator ShotSmallStar()
@@ -116,8 +113,7 @@ public class Magia_1 : MonoBehaviour
 
     Color GetColor()
     {
-        // Yields only 0 or 1; the default case is never reached.
-        int rand = (int)Random.Range(0f, 2f);
+        int rand = (int)Random.Range(0f, 3f);
         switch(rand)
         {
             case 0:

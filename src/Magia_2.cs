@@ -67,7 +67,7 @@ public class Magia_2 : MonoBehaviour
     /// </summary>
     private Color GetColor()
     {
-        var rnd = (int)UnityEngine.Random.Range(0, 2);
+        var rnd = (int)UnityEngine.Random.Range(0, 3);
         float a, b, c;
         switch (rnd)
         {

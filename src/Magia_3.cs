@@ -69,8 +69,6 @@ public class Magia_3 : MonoBehaviour
             yield return null;
         }
         transform.position = new Vector3(transform.position.x, center, 0);
-
-        StartCoroutine(ShotSmallStar());
     }
 
     /// <summary>

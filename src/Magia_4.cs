@@ -91,7 +91,7 @@ public class Magia_4 : MonoBehaviour
 
     private Color GetColor()
     {
-        var rnd = (int)UnityEngine.Random.Range(0, 2);
+        var rnd = (int)UnityEngine.Random.Range(0, 3);
         float a, b, c;
         switch (rnd)
         {

@@ -120,7 +120,7 @@ public class Magia_5 : MonoBehaviour
 
     private Color GetColor()
     {
-        var rnd = (int)UnityEngine.Random.Range(0, 2);
+        var rnd = (int)UnityEngine.Random.Range(0, 3);
         float a, b, c;
         switch (rnd)
         {

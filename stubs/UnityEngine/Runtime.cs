@@ -24,6 +24,7 @@ namespace UnityEngine {
         static HashSet<KeyCode> held = new HashSet<KeyCode>();
         static HashSet<KeyCode> heldBefore = new HashSet<KeyCode>();
         static int mouse = -1;
+        static int mouseBefore = -1;
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
 
@@ -31,6 +32,9 @@ namespace UnityEngine {
         public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !heldBefore.Contains(key);
 
         public static bool GetMouseButton(int button) => mouse == button;
+
+        // Held now and not in the frame before.
+        public static bool GetMouseButtonDown(int button) => mouse == button && mouseBefore != button;
 
         // The player stand-in sets what is held from now on.
         public static void SetKeys(IEnumerable<KeyCode> keys) {
@@ -43,12 +47,14 @@ namespace UnityEngine {
 
         internal static void EndFrame() {
             heldBefore = new HashSet<KeyCode>(held);
+            mouseBefore = mouse;
         }
 
         internal static void Reset() {
             held = new HashSet<KeyCode>();
             heldBefore = new HashSet<KeyCode>();
             mouse = -1;
+            mouseBefore = -1;
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityPlayer;
@@ -30,6 +31,11 @@ namespace Game.Tests {
 
         static Color Tint(GameObject star) {
             return star.transform.Find("Image").GetComponent<Image>().color;
+        }
+
+        // A second spiral fired alongside would put a twin on every star.
+        static void AssertOneSpiral(List<GameObject> stars) {
+            Assert.Equal(stars.Count, stars.Select(star => star.transform.position).Distinct().Count());
         }
 
         [Fact]
@@ -103,6 +109,7 @@ namespace Game.Tests {
             Assert.Equal(350f, Find("Boss").transform.position.y);
             Assert.Equal(0, Bullets("Depth2", "SmallStar").Count % 6);
             Assert.NotEmpty(Bullets("Depth2", "SmallStar"));
+            AssertOneSpiral(Bullets("Depth2", "SmallStar"));
 
             NextPhase();
             Assert.Equal(560f, Find("Boss").transform.position.y);
@@ -113,12 +120,12 @@ namespace Game.Tests {
             NextPhase();
             Assert.Equal(350f, Find("Boss").transform.position.y);
             Assert.Equal(0.2f, Tint(Bullets("Depth0", "SmallStarBurst")[0]).a, 3);
+            AssertOneSpiral(Bullets("Depth0", "SmallStarBurst"));
             WaitUntil(() => Bullets("Depth2", "VerySmallStar").Count >= 8, 300);
 
             NextPhase();
-            Transform fall = Bullets("Depth0", "StarFall")[0].transform;
-            float top = fall.position.y;
-            WaitUntil(() => fall.position.y < top - 1, 120);
+            float top = Find("Boss").transform.position.y;
+            WaitUntil(() => Bullets("Depth0", "StarFall").Exists(star => star.transform.position.y < top - 1), 120);
 
             NextPhase();
             WaitUntil(() => Bullets("Depth0", "DustStar").Count == 400, 400);

@@ -163,7 +163,7 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void LeftClickOnAHiddenWindowOnlyReopensIt() {
+        public void LeftClickOnAHiddenWindowOnlyReopensItAndAHeldButtonActsOnce() {
             ToTitle();
             Click("GalleryButton");
             WaitForObject("GalleryCanvas");
@@ -182,6 +182,23 @@ namespace Game.Tests {
             Assert.Equal(first, Line);
             LeftClick();
             Assert.NotEqual(first, Line);
+
+            string second = Line;
+            Player.Mouse(1);
+            Wait(30);
+            Player.Mouse();
+            Assert.Null(Find("TextWindow"));
+            Player.Mouse(0);
+            Wait(30);
+            Player.Mouse();
+            Assert.NotNull(Find("TextWindow"));
+            Assert.Equal(second, Line);
+            Wait(1);
+            Player.Mouse(0);
+            Wait(90);
+            Player.Mouse();
+            Assert.Null(Find("Image_0"));
+            Assert.Equal(second, Line);
         }
 
         [Fact]
