@@ -35,14 +35,14 @@ public class BGMControl : MonoBehaviour {
          }
     }
     //BGMをスタートさせる
-    public void StartBMG(){
+    public void StartBGM(){
         // Stored volume runs on a 0 to 10 scale; 0.1 maps it to AudioSource's 0 to 1, so 5 plays
         // at 0.5.
         audioSource.volume = GlobalMethod.global.GetBGMVolume() * 0.1f;
         audioSource.Play();
     }
 
-    public void StopBMG() {
+    public void StopBGM() {
         audioSource.Stop();
     }
 

@@ -43,11 +43,11 @@ public class EnemyBulletControl : MonoBehaviour
         // it can leave the screen first.
         if (collision.tag == "Wall")
         {
-            StartCoroutine(DestroyObjedtByOutOfRange());
+            StartCoroutine(DestroyObjectByOutOfRange());
         }
     }
 
-    IEnumerator DestroyObjedtByOutOfRange()
+    IEnumerator DestroyObjectByOutOfRange()
     {
         yield return new WaitForSeconds(1.0f);
         Destroy(gameObject);

@@ -13,7 +13,7 @@ public class EnemyBulletStarFall : MonoBehaviour
     void Start()
     {
         StartCoroutine(MoveBullet());
-        StartCoroutine(DestroyObjedtByOutOfRange());
+        StartCoroutine(DestroyObjectByOutOfRange());
     }
 
     public void SetParam(Vector2 vec, float speed, float gravity)
@@ -50,7 +50,7 @@ public class EnemyBulletStarFall : MonoBehaviour
 
     }
 
-    IEnumerator DestroyObjedtByOutOfRange()
+    IEnumerator DestroyObjectByOutOfRange()
     {
         float y = transform.position.y;
         // Polled once a second, so the bullet can sit past the bottom edge for up to a second

@@ -5,6 +5,6 @@ public class GameHomeControl : MonoBehaviour {
     void Start() {
         // Resets and restarts the music on every visit to the home screen.
         GlobalMethod.global.SetAudioClip("home");
-        GlobalMethod.global.StartBMG();
+        GlobalMethod.global.StartBGM();
     }
 }

@@ -85,7 +85,7 @@ public class GlobalMethod : MonoBehaviour {
         Coroutine coroutine = StartCoroutine(feedOut.FeedOutCoroutine(speed));
         yield return coroutine;
         // Music stops only once the screen is fully dark, then the scene loads.
-        StopBMG();
+        StopBGM();
         SceneManager.LoadScene(sceneName);
     }
 
@@ -111,11 +111,11 @@ public class GlobalMethod : MonoBehaviour {
     }
 
     //BGMをスタートさせる
-    public void StartBMG(){
-        BGMControl.global.StartBMG();
+    public void StartBGM(){
+        BGMControl.global.StartBGM();
     }
-    public void StopBMG() {
-        BGMControl.global.StopBMG();
+    public void StopBGM() {
+        BGMControl.global.StopBGM();
     }
 
     public void SetSelectPlayerId(int id) {
@@ -125,11 +125,11 @@ public class GlobalMethod : MonoBehaviour {
         return selectPlayerId;
     }
 
-    public void InitMaxPos(float top, float bottom, float left, float rigth) {
+    public void InitMaxPos(float top, float bottom, float left, float right) {
         maxTop = top;
         maxBottom = bottom;
         maxLeft = left;
-        maxRight = rigth;
+        maxRight = right;
     }
 
     public float GetMaxTop() {
@@ -191,8 +191,8 @@ public class GlobalMethod : MonoBehaviour {
     public void DeleteMagiaIcon(int deleteIndex) {
         // Negative indexes are ignored so callers can pass a count that ran past zero.
         if (deleteIndex >= 0) {
-            MagiaIconControl imegiaIconControl = GameObject.Find("MagiaIcon_" + deleteIndex.ToString()).GetComponent<MagiaIconControl>();
-            StartCoroutine(imegiaIconControl.DeleteIcon());
+            MagiaIconControl magiaIconControl = GameObject.Find("MagiaIcon_" + deleteIndex.ToString()).GetComponent<MagiaIconControl>();
+            StartCoroutine(magiaIconControl.DeleteIcon());
         }
     }
     public void DeleteLifeIcon(int deleteIndex) {

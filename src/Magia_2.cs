@@ -41,7 +41,7 @@ public class Magia_2 : MonoBehaviour
     IEnumerator StartMagia()
     {
         yield return StartCoroutine(Restart());
-        StartCoroutine(LitleShot());
+        StartCoroutine(LittleShot());
     }
 
     /// <summary>
@@ -93,7 +93,7 @@ public class Magia_2 : MonoBehaviour
     /// <summary>
     /// Every 5 seconds this fires three big stars at the player, spread 20 degrees apart.
     /// </summary>
-    IEnumerator LitleShot()
+    IEnumerator LittleShot()
     {
         GameObject BigStarPrefab = Resources.Load<GameObject>("Prefabs/Stage/BigStarBurst");
         Color col = new Color(255f / 255, 200f / 255, 0, 1);

@@ -37,11 +37,11 @@ public class MoveDust : MonoBehaviour
         if (tagName == "Wall")
         {
             // A bullet that touches a wall keeps moving for 1 second before it is destroyed.
-            StartCoroutine(DestroyObjedtByOutOfRange());
+            StartCoroutine(DestroyObjectByOutOfRange());
         }
     }
 
-    IEnumerator DestroyObjedtByOutOfRange()
+    IEnumerator DestroyObjectByOutOfRange()
     {
         yield return new WaitForSeconds(1f);
         Destroy(gameObject);

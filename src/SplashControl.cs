@@ -8,7 +8,7 @@ public class SplashControl : MonoBehaviour {
 
     public GameObject BrackOutImageObject;
     private const float FEED_SPEED = 5.0f;
-    private const float WAITE_TIME = 2; // フェード処理始まるまでの時間（秒）
+    private const float WAIT_TIME = 2; // フェード処理始まるまでの時間（秒）
     private const string NEXT_SCENE_NAME = "TitleScene"; // 次の画面の名前
 
 
@@ -23,7 +23,7 @@ public class SplashControl : MonoBehaviour {
         // Fades are parented to the parent canvas so they cover the whole screen.
         yield return GlobalMethod.global.FeedIn(FEED_SPEED, transform.parent);
         //表示されたら、遷移するまで待つ
-        yield return new WaitForSeconds(WAITE_TIME);
+        yield return new WaitForSeconds(WAIT_TIME);
         //Titleに遷移
         yield return GlobalMethod.global.FeedOut(FEED_SPEED, transform.parent);
         // A black image is shown before loading so the removed fade overlay does not flash the

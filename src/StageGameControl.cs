@@ -30,7 +30,7 @@ public class StageGameControl : MonoBehaviour
         GlobalMethod.global.SetAudioClip("stage");
 
         // The clip must be set first so the stage music, not the previous scene's, is started.
-        GlobalMethod.global.StartBMG();
+        GlobalMethod.global.StartBGM();
 
         // GlobalScriptのmaxPosの値の初期化
         GlobalMethod.global.InitMaxPos(

@@ -12,6 +12,6 @@ public class TitleControl : MonoBehaviour
         GlobalMethod.global.SetAudioClip("title");
 
         // Clip is set first so the title music is what starts.
-        GlobalMethod.global.StartBMG();
+        GlobalMethod.global.StartBGM();
     }
 }
