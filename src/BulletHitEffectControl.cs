@@ -24,7 +24,7 @@ public class BulletHitEffectControl : MonoBehaviour
         // about 0.02.
         while (count < 256)
         {
-            float per = (float)count / 255f;
+            float per = count / 255f;
 
             transform.localScale = new Vector3(per, per, per);
             image.color = new Color(1, 1, 1, 1f - per);

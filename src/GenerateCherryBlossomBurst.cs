@@ -16,7 +16,7 @@ public class GenerateCherryBlossomBurst : MonoBehaviour
 
             GameObject prefab = Resources.Load<GameObject>("Prefabs/Stage/CherryBullet");
             GameObject bossBullets2Layer = GameObject.Find("BossBulletsLayer/Depth0");
-            for (int i = 0; i < 5f; i++)
+            for (int i = 0; i < 5; i++)
             {
 
                 GameObject obj = Instantiate(prefab, transform.position, Quaternion.identity, bossBullets2Layer.transform);

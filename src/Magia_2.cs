@@ -67,7 +67,7 @@ public class Magia_2 : MonoBehaviour
     /// </summary>
     private Color GetColor()
     {
-        var rnd = (int)UnityEngine.Random.Range(0, 3);
+        var rnd = UnityEngine.Random.Range(0, 3);
         float a, b, c;
         switch (rnd)
         {
@@ -111,7 +111,7 @@ public class Magia_2 : MonoBehaviour
 
             for (var i = 0; i < 3; i++)
             {
-                var obj = Instantiate(BigStarPrefab, transform.position, Quaternion.identity, BossBulletsLayer.transform) as GameObject;
+                var obj = Instantiate(BigStarPrefab, transform.position, Quaternion.identity, BossBulletsLayer.transform);
                 var bullet = obj.GetComponent<EnemyBulletControl>();
                 // With i running 0 to 2, the offsets are -20, 0 and +20 degrees around the aimed
                 // line.
@@ -121,7 +121,7 @@ public class Magia_2 : MonoBehaviour
                 var vec = new Vector2(Mathf.Tan((t + aroundAngle) * Mathf.PI / 180) * Mathf.Sign(tarVec.y) * -1, Mathf.Sign(tarVec.y));
                 vec.Normalize();
                 bullet.SetParam(vec, 3f);
-                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>() as Image;
+                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
                 col2.color = col;
             }
             yield return new WaitForSeconds(5f);
@@ -135,7 +135,7 @@ public class Magia_2 : MonoBehaviour
     {
         bool isOkX = false;
         bool isOkY = false;
-        var nowPos = base.transform.position;
+        var nowPos = transform.position;
 
         if (Mathf.Abs(tarPos.x - nowPos.x) < 1f)
         {

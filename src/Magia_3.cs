@@ -86,7 +86,7 @@ public class Magia_3 : MonoBehaviour
 
             for (var i = 0; i < 6; i++)
             {
-                var obj = Instantiate(SmallStarPrefab, transform.position, Quaternion.identity, BossBulletsLayer.transform) as GameObject;
+                var obj = Instantiate(SmallStarPrefab, transform.position, Quaternion.identity, BossBulletsLayer.transform);
                 var bullet = obj.GetComponent<EnemyBulletControl>();
                 // For example, i at 2 with aroundAngle at 11 gives 131 degrees.
                 float angle = (i * 60 + aroundAngle) % 360;
@@ -95,12 +95,12 @@ public class Magia_3 : MonoBehaviour
                 // full circle.
                 if (angle <= 180.0f)
                     mul = -1;
-                var vec = new Vector2(Mathf.Tan(angle * Mathf.PI / 180) * mul, (float)mul);
+                var vec = new Vector2(Mathf.Tan(angle * Mathf.PI / 180) * mul, mul);
                 vec.Normalize();
                 bullet.SetParam(vec, 5f);
                 // Stars are black at 20% alpha.
                 var col = new Color(0, 0, 0, 0.2f);
-                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>() as Image;
+                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
                 col2.color = col;
             }
             aroundAngle += 5f;
@@ -120,7 +120,7 @@ public class Magia_3 : MonoBehaviour
     {
         bool isOkX = false;
         bool isOkY = false;
-        var nowPos = base.transform.position;
+        var nowPos = transform.position;
 
         if (Mathf.Abs(tarPos.x - nowPos.x) < 1f)
         {

@@ -68,7 +68,7 @@ public class Magia_4 : MonoBehaviour
 
             for(var i=0;i<2;i++)
             {
-                var obj = Instantiate(SmallStarPrefab, transform.position, Quaternion.identity, BossBulletsLayer.transform) as GameObject;
+                var obj = Instantiate(SmallStarPrefab, transform.position, Quaternion.identity, BossBulletsLayer.transform);
                 var bullet = obj.GetComponent<EnemyBulletStarFall>();
                 float s = UnityEngine.Random.Range(0.7f, 1f);
                 // Scales each star uniformly by a random factor between 0.7 and 1.
@@ -82,7 +82,7 @@ public class Magia_4 : MonoBehaviour
                 // is fixed at 0.1.
                 float rand = UnityEngine.Random.Range(2f, 6f);
                 bullet.SetParam(vec, rand, 0.1f);
-                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>() as Image;
+                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
                 col2.color = GetColor();
             }
             yield return new WaitForSeconds(0.1f);
@@ -91,7 +91,7 @@ public class Magia_4 : MonoBehaviour
 
     private Color GetColor()
     {
-        var rnd = (int)UnityEngine.Random.Range(0, 3);
+        var rnd = UnityEngine.Random.Range(0, 3);
         float a, b, c;
         switch (rnd)
         {
@@ -120,7 +120,7 @@ public class Magia_4 : MonoBehaviour
     {
         bool isOkX = false;
         bool isOkY = false;
-        var nowPos = base.transform.position;
+        var nowPos = transform.position;
 
         if (Mathf.Abs(tarPos.x - nowPos.x) < 1f)
         {

@@ -80,8 +80,8 @@ public class Magia_5 : MonoBehaviour
 
             for (var i=0;i<4;i++)
             {
-                    var obj = Instantiate(DustStarPrefab, GetRandomPos(i, rect), Quaternion.identity, BossBulletsLayer.transform) as GameObject;
-                    var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>() as Image;
+                    var obj = Instantiate(DustStarPrefab, GetRandomPos(i, rect), Quaternion.identity, BossBulletsLayer.transform);
+                    var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
                     col2.color = GetColor();
                     var PlayerPos = Player.transform.localPosition;
                     var objPos = obj.transform.localPosition;
@@ -120,7 +120,7 @@ public class Magia_5 : MonoBehaviour
 
     private Color GetColor()
     {
-        var rnd = (int)UnityEngine.Random.Range(0, 3);
+        var rnd = UnityEngine.Random.Range(0, 3);
         float a, b, c;
         switch (rnd)
         {
@@ -179,7 +179,7 @@ public class Magia_5 : MonoBehaviour
     {
         bool isOkX = false;
         bool isOkY = false;
-        var nowPos = base.transform.position;
+        var nowPos = transform.position;
 
         if (Mathf.Abs(tarPos.x - nowPos.x) < 1f)
         {

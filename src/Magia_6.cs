@@ -138,7 +138,7 @@ public class Magia_6 : MonoBehaviour
     {
         bool isOkX = false;
         bool isOkY = false;
-        var nowPos = base.transform.position;
+        var nowPos = transform.position;
 
         if (Mathf.Abs(tarPos.x - nowPos.x) < 1f)
         {
