@@ -31,9 +31,9 @@ public class CGSceneControl : MonoBehaviour {
     private IEnumerator BrowseControl() {
         while (true) {
             // Each press is read once, so a held button shows one line or toggles the window once.
-            bool flag = Input.GetMouseButtonDown(0);
-            bool subflag = Input.GetMouseButtonDown(1);
-            if (flag) {
+            bool isLeftClick = Input.GetMouseButtonDown(0);
+            bool isRightClick = Input.GetMouseButtonDown(1);
+            if (isLeftClick) {
                 // A left click while the window is hidden only reopens it, so no line is skipped
                 // unseen.
                 if (!isEnabled) {
@@ -45,7 +45,7 @@ public class CGSceneControl : MonoBehaviour {
                 }
                 // A short pause before the next press is read.
                 yield return new WaitForSeconds(0.1f);
-            } else if (subflag) {
+            } else if (isRightClick) {
                 isEnabled = !isEnabled;
                 TextWindow.SetActive(isEnabled);
                 yield return new WaitForSeconds(0.1f);

@@ -15,7 +15,7 @@ public class CaractorBreakControl : MonoBehaviour
 
     public IEnumerator Break(int imageIndex)
     {
-        float during = Time.time + 1.0f;
+        float endTime = Time.time + 1.0f;
 
         bool isIndicate = false;
 
@@ -24,7 +24,7 @@ public class CaractorBreakControl : MonoBehaviour
 
         // Alpha toggles every 0.1 s, giving about 10 toggles; afterwards it is left fully opaque
         // whichever state it was in.
-        while (Time.time < during)
+        while (Time.time < endTime)
         {
             if (isIndicate) image.color = new Color(1, 1, 1, 1f);
             else image.color = new Color(1, 1, 1, 0f);

@@ -15,11 +15,11 @@ public class GenerateCherryBlossomBurst : MonoBehaviour
         {
 
             GameObject prefab = Resources.Load<GameObject>("Prefabs/Stage/CherryBullet");
-            GameObject bossBullets2Layer = GameObject.Find("BossBulletsLayer/Depth0");
+            GameObject bossBulletsLayer = GameObject.Find("BossBulletsLayer/Depth0");
             for (int i = 0; i < 5; i++)
             {
 
-                GameObject obj = Instantiate(prefab, transform.position, Quaternion.identity, bossBullets2Layer.transform);
+                GameObject obj = Instantiate(prefab, transform.position, Quaternion.identity, bossBulletsLayer.transform);
 
                 EnemyBulletStarFall control = obj.GetComponent<EnemyBulletStarFall>();
 

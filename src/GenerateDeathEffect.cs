@@ -15,8 +15,8 @@ public class GenerateDeathEffect : MonoBehaviour
 
     IEnumerator GenerateEffect()
     {
-        GameObject Prefab = Resources.Load<GameObject>("Prefabs/Stage/DeleteEffect");
-        GameObject Canvas = GameObject.Find("PlayerLayer");
+        GameObject DeleteEffectPrefab = Resources.Load<GameObject>("Prefabs/Stage/DeleteEffect");
+        GameObject PlayerLayer = GameObject.Find("PlayerLayer");
 
         float range = 50;
         for (int i = 0; i < 5; i++)
@@ -26,7 +26,7 @@ public class GenerateDeathEffect : MonoBehaviour
 
             Vector3 pos = new Vector3(transform.position.x + rangeX, transform.position.y+rangeY, 0f);
 
-            Instantiate(Prefab, pos, Quaternion.identity, Canvas.transform);
+            Instantiate(DeleteEffectPrefab, pos, Quaternion.identity, PlayerLayer.transform);
             yield return new WaitForSeconds(0.1f);
         }
 

@@ -208,8 +208,8 @@ public class GlobalMethod : MonoBehaviour {
         List<Vector3> deleteBullets = new List<Vector3>();
         // Clears two levels deep: each child of BossBulletsLayer is a depth group holding the
         // bullets.
-        foreach (Transform tf in bossBulletsLayer.transform) {
-            foreach (Transform bullet in tf.transform) {
+        foreach (Transform depth in bossBulletsLayer.transform) {
+            foreach (Transform bullet in depth.transform) {
                 // Positions are kept first because the burst effects are spawned after all bullets
                 // are gone.
                 deleteBullets.Add(bullet.position);

@@ -130,14 +130,14 @@ public class Magia_0 : MonoBehaviour
     /// </summary>
     bool IsNearTarget(Vector3 tarPos)
     {
-        bool flag1 = false;
-        bool flag2 = false;
+        bool isOkX = false;
+        bool isOkY = false;
 
         Vector3 nowPos = transform.position;
 
-        if (Mathf.Abs(tarPos.x - nowPos.x) < 1) flag1 = true;
-        if (Mathf.Abs(tarPos.y - nowPos.y) < 1) flag2 = true;
+        if (Mathf.Abs(tarPos.x - nowPos.x) < 1) isOkX = true;
+        if (Mathf.Abs(tarPos.y - nowPos.y) < 1) isOkY = true;
 
-        return flag1 && flag2;
+        return isOkX && isOkY;
     }
 }

@@ -50,16 +50,16 @@ public class Magia_2 : MonoBehaviour
     /// </summary>
     IEnumerator Restart()
     {
-        var parentTrans = GlobalMethod.global.GetBossInitPos();
-        var moveVec = new Vector3(parentTrans.x - transform.position.x, parentTrans.y - transform.position.y, 0);
+        var targetPos = GlobalMethod.global.GetBossInitPos();
+        var moveVec = new Vector3(targetPos.x - transform.position.x, targetPos.y - transform.position.y, 0);
         moveVec.Normalize();
-        while (!IsPos(parentTrans))
+        while (!IsPos(targetPos))
         {
             transform.position = new Vector3(transform.position.x + moveVec.x * 1f,
                 transform.position.y + moveVec.y * 1f, 0);
             yield return null;
         }
-        transform.position = parentTrans;
+        transform.position = targetPos;
     }
 
     /// <summary>
@@ -68,26 +68,26 @@ public class Magia_2 : MonoBehaviour
     private Color GetColor()
     {
         var rnd = UnityEngine.Random.Range(0, 3);
-        float a, b, c;
+        float r, g, b;
         switch (rnd)
         {
             case 1:
-                b = 1f;
-                a = UnityEngine.Random.Range(0.7f, 1f);
-                c = UnityEngine.Random.Range(0.7f, 1f);
+                g = 1f;
+                r = UnityEngine.Random.Range(0.7f, 1f);
+                b = UnityEngine.Random.Range(0.7f, 1f);
                 break;
             case 2:
-                c = 1f;
-                b = UnityEngine.Random.Range(0.7f, 1f);
-                a = UnityEngine.Random.Range(0.7f, 1f);
+                b = 1f;
+                g = UnityEngine.Random.Range(0.7f, 1f);
+                r = UnityEngine.Random.Range(0.7f, 1f);
                 break;
             default:
-                a = 1f;
+                r = 1f;
+                g = UnityEngine.Random.Range(0.7f, 1f);
                 b = UnityEngine.Random.Range(0.7f, 1f);
-                c = UnityEngine.Random.Range(0.7f, 1f);
                 break;
         }
-        return new Color(a, b ,c);
+        return new Color(r, g ,b);
     }
 
     /// <summary>
@@ -106,8 +106,8 @@ public class Magia_2 : MonoBehaviour
             var playerPos = Player.transform.position;
             var tarVec = new Vector2(playerPos.x - transform.position.x, playerPos.y - transform.position.y);
             // Converts the player's direction to degrees offset by 90. A player straight below
-            // gives atan2 of -90, so t is 0.
-            float t = 90 - Mathf.Atan2(tarVec.y, tarVec.x) * 360 / 2 / Mathf.PI * -1;
+            // gives atan2 of -90, so forwardAngle is 0.
+            float forwardAngle = 90 - Mathf.Atan2(tarVec.y, tarVec.x) * 360 / 2 / Mathf.PI * -1;
 
             for (var i = 0; i < 3; i++)
             {
@@ -117,12 +117,13 @@ public class Magia_2 : MonoBehaviour
                 // line.
                 float aroundAngle = (i - 1) * 20;
                 // The y part is fixed at ±1 and x comes from tan, so the shot points toward the
-                // player's vertical side. With t at 0 and the player below, the vector is (0, -1).
-                var vec = new Vector2(Mathf.Tan((t + aroundAngle) * Mathf.PI / 180) * Mathf.Sign(tarVec.y) * -1, Mathf.Sign(tarVec.y));
+                // player's vertical side. With forwardAngle at 0 and the player below, the vector
+                // is (0, -1).
+                var vec = new Vector2(Mathf.Tan((forwardAngle + aroundAngle) * Mathf.PI / 180) * Mathf.Sign(tarVec.y) * -1, Mathf.Sign(tarVec.y));
                 vec.Normalize();
                 bullet.SetParam(vec, 3f);
-                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
-                col2.color = col;
+                var image = obj.transform.Find("Image").gameObject.GetComponent<Image>();
+                image.color = col;
             }
             yield return new WaitForSeconds(5f);
         }

@@ -44,16 +44,16 @@ public class Magia_3 : MonoBehaviour
 
     IEnumerator Restart()
     {
-        var parentTrans = GlobalMethod.global.GetBossInitPos();
-        var moveVec = new Vector3(parentTrans.x - transform.position.x, parentTrans.y - transform.position.y, 0);
+        var targetPos = GlobalMethod.global.GetBossInitPos();
+        var moveVec = new Vector3(targetPos.x - transform.position.x, targetPos.y - transform.position.y, 0);
         moveVec.Normalize();
-        while (!IsPos(parentTrans))
+        while (!IsPos(targetPos))
         {
             transform.position = new Vector3(transform.position.x + moveVec.x * 1f,
                 transform.position.y + moveVec.y * 1f, 0);
             yield return null;
         }
-        transform.position = parentTrans;
+        transform.position = targetPos;
     }
 
     /// <summary>
@@ -100,8 +100,8 @@ public class Magia_3 : MonoBehaviour
                 bullet.SetParam(vec, 5f);
                 // Stars are black at 20% alpha.
                 var col = new Color(0, 0, 0, 0.2f);
-                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
-                col2.color = col;
+                var image = obj.transform.Find("Image").gameObject.GetComponent<Image>();
+                image.color = col;
             }
             aroundAngle += 5f;
             count++;

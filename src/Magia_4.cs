@@ -42,16 +42,16 @@ public class Magia_4 : MonoBehaviour
 
     IEnumerator Restart()
     {
-        var parentTrans = GlobalMethod.global.GetBossInitPos();
-        var moveVec = new Vector3(parentTrans.x - transform.position.x, parentTrans.y - transform.position.y, 0);
+        var targetPos = GlobalMethod.global.GetBossInitPos();
+        var moveVec = new Vector3(targetPos.x - transform.position.x, targetPos.y - transform.position.y, 0);
         moveVec.Normalize();
-        while (!IsPos(parentTrans))
+        while (!IsPos(targetPos))
         {
             transform.position = new Vector3(transform.position.x + moveVec.x * 1f,
                 transform.position.y + moveVec.y * 1f, 0);
             yield return null;
         }
-        transform.position = parentTrans;
+        transform.position = targetPos;
     }
 
     /// <summary>
@@ -82,8 +82,8 @@ public class Magia_4 : MonoBehaviour
                 // is fixed at 0.1.
                 float rand = UnityEngine.Random.Range(2f, 6f);
                 bullet.SetParam(vec, rand, 0.1f);
-                var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
-                col2.color = GetColor();
+                var image = obj.transform.Find("Image").gameObject.GetComponent<Image>();
+                image.color = GetColor();
             }
             yield return new WaitForSeconds(0.1f);
         }
@@ -92,26 +92,26 @@ public class Magia_4 : MonoBehaviour
     private Color GetColor()
     {
         var rnd = UnityEngine.Random.Range(0, 3);
-        float a, b, c;
+        float r, g, b;
         switch (rnd)
         {
             case 1:
-                b = 1f;
-                a = UnityEngine.Random.Range(0.7f, 1f);
-                c = UnityEngine.Random.Range(0.7f, 1f);
+                g = 1f;
+                r = UnityEngine.Random.Range(0.7f, 1f);
+                b = UnityEngine.Random.Range(0.7f, 1f);
                 break;
             case 2:
-                c = 1f;
-                b = UnityEngine.Random.Range(0.7f, 1f);
-                a = UnityEngine.Random.Range(0.7f, 1f);
+                b = 1f;
+                g = UnityEngine.Random.Range(0.7f, 1f);
+                r = UnityEngine.Random.Range(0.7f, 1f);
                 break;
             default:
-                a = 1f;
+                r = 1f;
+                g = UnityEngine.Random.Range(0.7f, 1f);
                 b = UnityEngine.Random.Range(0.7f, 1f);
-                c = UnityEngine.Random.Range(0.7f, 1f);
                 break;
         }
-        return new Color(a, b, c);
+        return new Color(r, g, b);
     }
     /// <summary>
     /// Treats the target as reached when both axis gaps are under 1 unit.

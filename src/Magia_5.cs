@@ -50,16 +50,16 @@ public class Magia_5 : MonoBehaviour
 
     IEnumerator Restart()
     {
-        var parentTrans = GlobalMethod.global.GetBossInitPos();
-        var moveVec = new Vector3(parentTrans.x - transform.position.x, parentTrans.y - transform.position.y,0);
+        var targetPos = GlobalMethod.global.GetBossInitPos();
+        var moveVec = new Vector3(targetPos.x - transform.position.x, targetPos.y - transform.position.y,0);
         moveVec.Normalize();
-        while (!IsPos(parentTrans))
+        while (!IsPos(targetPos))
         {
             transform.position = new Vector3(transform.position.x + moveVec.x * 1f,
                 transform.position.y + moveVec.y * 1f,0);
             yield return null;
         }
-        transform.position = parentTrans;
+        transform.position = targetPos;
     }
 
     IEnumerator GenerateDust()
@@ -81,8 +81,8 @@ public class Magia_5 : MonoBehaviour
             for (var i=0;i<4;i++)
             {
                     var obj = Instantiate(DustStarPrefab, GetRandomPos(i, rect), Quaternion.identity, BossBulletsLayer.transform);
-                    var col2 = obj.transform.Find("Image").gameObject.GetComponent<Image>();
-                    col2.color = GetColor();
+                    var image = obj.transform.Find("Image").gameObject.GetComponent<Image>();
+                    image.color = GetColor();
                     var PlayerPos = Player.transform.localPosition;
                     var objPos = obj.transform.localPosition;
                     // A star spawned within 50 units of the player on both axes is pushed 100
@@ -107,11 +107,11 @@ public class Magia_5 : MonoBehaviour
 
         GlobalMethod.global.CallBurstSE();
 
-        foreach (Transform tran in GameObject.Find("BossBulletsLayer").transform)
+        foreach (Transform depth in GameObject.Find("BossBulletsLayer").transform)
         {
-            foreach (Transform tran2 in tran.transform)
+            foreach (Transform bullet in depth.transform)
             {
-                tran2.gameObject.AddComponent<MoveDust>();
+                bullet.gameObject.AddComponent<MoveDust>();
             }
         }
         // Leaves the dust 15 seconds to drift before the next generation round.
@@ -121,26 +121,26 @@ public class Magia_5 : MonoBehaviour
     private Color GetColor()
     {
         var rnd = UnityEngine.Random.Range(0, 3);
-        float a, b, c;
+        float r, g, b;
         switch (rnd)
         {
             case 1:
-                b = 1f;
-                a = UnityEngine.Random.Range(0.7f, 1f);
-                c = UnityEngine.Random.Range(0.7f, 1f);
+                g = 1f;
+                r = UnityEngine.Random.Range(0.7f, 1f);
+                b = UnityEngine.Random.Range(0.7f, 1f);
                 break;
             case 2:
-                c = 1f;
-                b = UnityEngine.Random.Range(0.7f, 1f);
-                a = UnityEngine.Random.Range(0.7f, 1f);
+                b = 1f;
+                g = UnityEngine.Random.Range(0.7f, 1f);
+                r = UnityEngine.Random.Range(0.7f, 1f);
                 break;
             default:
-                a = 1f;
+                r = 1f;
+                g = UnityEngine.Random.Range(0.7f, 1f);
                 b = UnityEngine.Random.Range(0.7f, 1f);
-                c = UnityEngine.Random.Range(0.7f, 1f);
                 break;
         }
-        return new Color(a, b, c);
+        return new Color(r, g, b);
     }
     /// <summary>
     /// Quadrant 0 is top right, 1 top left, 2 bottom left and 3 bottom right. Any other value

@@ -62,17 +62,17 @@ public class Magia_6 : MonoBehaviour
     {
         GlobalMethod.global.CallSakuraSE();
 
-        var CherryBlossomBackgroundPrefab = GameObject.Find("CherryBlossomBackground");
-        CherryBlossomBackgroundPrefab.SetActive(true);
-        var CherryBlossomBackground = CherryBlossomBackgroundPrefab.GetComponent<CherryBlossomBackground>();
-        StartCoroutine(CherryBlossomBackground.Append());
+        var CherryBlossomBackgroundObject = GameObject.Find("CherryBlossomBackground");
+        CherryBlossomBackgroundObject.SetActive(true);
+        var cherryBlossomBackground = CherryBlossomBackgroundObject.GetComponent<CherryBlossomBackground>();
+        StartCoroutine(cherryBlossomBackground.Append());
     }
 
     IEnumerator Move()
     {
-        var parentTrans = GlobalMethod.global.GetBossInitPos();
+        var initPos = GlobalMethod.global.GetBossInitPos();
         // The boss settles 50 units above its usual start position.
-        var targetPos = new Vector3(parentTrans.x, parentTrans.y + 50f, 0);
+        var targetPos = new Vector3(initPos.x, initPos.y + 50f, 0);
         var moveVec = new Vector3(targetPos.x - transform.position.x, targetPos.y - transform.position.y, 0);
         moveVec.Normalize();
         while (!IsPos(targetPos))
