@@ -104,7 +104,7 @@ public class BossControl : MonoBehaviour {
     private void SetMagiaIcon(bool isSpellMagia, int index) {
         // Count taken before adding, so each icon knows its slot among earlier icons.
         int numOfMagiaIconInCanvas = MagiaPlateCanvas.transform.childCount;
-        GameObject magiaIcon = Instantiate(MagiaIconPrefab, new Vector3(0, 0, 0), Quaternion.identity, MagiaPlateCanvas.transform);
+        GameObject magiaIcon = Instantiate(MagiaIconPrefab, Vector3.zero, Quaternion.identity, MagiaPlateCanvas.transform);
         magiaIcon.name = "MagiaIcon_" + index.ToString();
         MagiaIconControl magiaIconControl = magiaIcon.GetComponent<MagiaIconControl>();
         magiaIconControl.SetNumberOfMagiaIcon(numOfMagiaIconInCanvas);

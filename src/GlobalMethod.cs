@@ -177,7 +177,7 @@ public class GlobalMethod : MonoBehaviour {
     }
 
     private void SetLifeIcon(int index) {
-        GameObject lifeIcon = Instantiate(LifeIconPrefab, new Vector3(0, 0, 0), Quaternion.identity, PlayerLifeCanvas.transform);
+        GameObject lifeIcon = Instantiate(LifeIconPrefab, Vector3.zero, Quaternion.identity, PlayerLifeCanvas.transform);
         // Icons are named by index so DeleteLifeIcon can find them later with Find.
         lifeIcon.name = "LifeIcon_" + index.ToString();
         LifeIconControl lifeIconControl = lifeIcon.GetComponent<LifeIconControl>();

@@ -51,8 +51,6 @@ public class PlayerControl_2 : MonoBehaviour
             bool is_left_Key_press = Input.GetKey(KeyCode.LeftArrow);
             bool is_right_Key_press = Input.GetKey(KeyCode.RightArrow);
             bool is_Slow = Input.GetKey(KeyCode.LeftShift);
-            // Not used for movement. The fire key is read separately by the shot loops.
-            bool is_Fire_Key_press = Input.GetKey(KeyCode.Z);
 
             if(!GlobalMethod.global.isPlaying)
             {

@@ -29,7 +29,7 @@ public class SubBulletControl_1 : MonoBehaviour
 
             this.transform.position = new Vector3(moveX, moveY, 0);
             // Two degrees per frame makes one lap every 180 frames.
-            deg += 2;
+            deg += MOVE_SPEED;
 
             yield return null;
         }
